@@ -34,7 +34,7 @@ while (!Engine.Quit && Console.ReadLine() is string line)
             default: Console.WriteLine($"unknown command: {word[0]}"); break;
         }
     }
-    catch (Exception e) when (e is not OutOfMemoryException)
+    catch (Exception e)
     {
         Console.WriteLine(e.Message);
     }

@@ -19,7 +19,7 @@ namespace UnityEngine
         public static readonly Dictionary<int, Action> Scenes = new();
         public static Action<string> Log = Console.WriteLine;
         /// <summary>Real seconds a frame; Time.deltaTime is this times Time.timeScale.</summary>
-        public static float Step = 0.02f;
+        public const float Step = 0.02f;
         public static bool Quit;
         internal static bool Building;
         internal static int? PendingScene;

@@ -24,34 +24,36 @@ public class HeartSpawner : MonoBehaviour {
     {
         if (!timer)
         {
+            // One of the four points gives both the heart's position and its rotation.
+            int point = Random.Range(0, 4);
 
             // BusNumber picks a block of four positions. 0 uses entries 0–3 and 4 uses 16–19, so
             // HeartPositions needs 20 entries.
             if (HorseSelection.BusNumber == 0)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[Random.Range(0,4)].transform.position, HeartPositions[Random.Range(0, 4)].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[point].transform.position, HeartPositions[point].transform.rotation).gameObject;
             }
             else if(HorseSelection.BusNumber == 1)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[Random.Range(4, 8)].transform.position, HeartPositions[Random.Range(4, 8)].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[4 + point].transform.position, HeartPositions[4 + point].transform.rotation).gameObject;
             }
             else if(HorseSelection.BusNumber == 2)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[Random.Range(8, 12)].transform.position, HeartPositions[Random.Range(8, 12)].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[8 + point].transform.position, HeartPositions[8 + point].transform.rotation).gameObject;
             }
             else if (HorseSelection.BusNumber == 3)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[Random.Range(12, 16)].transform.position, HeartPositions[Random.Range(12, 16)].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[12 + point].transform.position, HeartPositions[12 + point].transform.rotation).gameObject;
             }
 
             else if (HorseSelection.BusNumber == 4)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[Random.Range(16, 20)].transform.position, HeartPositions[Random.Range(16, 20)].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[16 + point].transform.position, HeartPositions[16 + point].transform.rotation).gameObject;
             }
 
             timer = true;

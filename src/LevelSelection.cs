@@ -89,14 +89,14 @@ public class LevelSelection : MonoBehaviour {
 		// The cover is turned on again and faded back in, hiding the switch until the next menu's
 		// OnEnable fades it out.
 		BlackScreen.SetActive(true);
-		LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(),255, 0.25f);
+		LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(),1, 0.25f);
 		Next.SetActive (true);
 	}
 	public void OnClickBack(){
 		
 		Current.SetActive (false);
 		BlackScreen.SetActive(true);
-		LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+		LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
 		Back.SetActive (true);
 	}
     public void OnClickRight()

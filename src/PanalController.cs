@@ -38,7 +38,7 @@ public class PanalController : MonoBehaviour {
 
         ConsoliAds.Instance.ShowInterstitial(0);
         BlackScreen.SetActive (true);
-		LeanTween.alpha (BlackScreen.GetComponent<RectTransform> (), 255, .25f);
+		LeanTween.alpha (BlackScreen.GetComponent<RectTransform> (), 1, .25f);
 		Next.SetActive (true);
 		LeanTween.move (MainCamera, CameraPsition.transform.position, 1);
 		LeanTween.rotate (MainCamera, CameraPsition.transform.rotation.eulerAngles, 1);

@@ -75,7 +75,7 @@ public class VehicalSelection : MonoBehaviour {
         PlayerPrefs.SetInt("VS",BusNumber);
 		Current.SetActive (false);
 		BlackScreen.SetActive(true);
-		LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(),255, 0.25f);
+		LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(),1, 0.25f);
 		Next.SetActive (true);
 	}
 
@@ -87,7 +87,7 @@ public class VehicalSelection : MonoBehaviour {
 
         Current.SetActive(false);
         BlackScreen.SetActive(true);
-        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 255, 0.25f);
+        LeanTween.alpha(BlackScreen.GetComponent<RectTransform>(), 1, 0.25f);
         Back.SetActive(true);
     }
 
@@ -105,8 +105,8 @@ public class VehicalSelection : MonoBehaviour {
         }
         else if (BusNumber == 1)
         {
-            // Moving from 1 to 0 hides the left arrow, and horse 0 is then shown with no lock
-            // check.
+            // Moving from 1 to 0 hides the left arrow, and horse 0 is then shown as owned with no
+            // lock check.
             BusNumber--;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
@@ -114,6 +114,8 @@ public class VehicalSelection : MonoBehaviour {
             // means locked.
             ss = "V" + BusNumber + "L";
             LeftBtn.SetActive(false);
+            Lock.SetActive(false);
+            UnlockBtn.SetActive(false);
             priceTxt.text = VehicalPrices[BusNumber].ToString();
         }
         else if (BusNumber == 2)
@@ -316,19 +318,22 @@ public class VehicalSelection : MonoBehaviour {
     public void OnClickEat()
     {
         HorseAnimator = Horses[BusNumber].GetComponent<Animator>();
+        HorseAnimator.ResetTrigger("ExitEating");
         HorseAnimator.SetTrigger("StartEating");
     }
     public void OnclickStand()
     {
         HorseAnimator = Horses[BusNumber].GetComponent<Animator>();
         // Stand fires both exit triggers, since the horse may be eating or sleeping. Whichever
-        // trigger the current state does not use stays set in the Animator.
+        // trigger the current state does not use stays set in the Animator until eat or sleep
+        // clears it.
         HorseAnimator.SetTrigger("ExitEating");
         HorseAnimator.SetTrigger("ExitSleep");
     }
     public void Onclicksleep()
     {
         HorseAnimator = Horses[BusNumber].GetComponent<Animator>();
+        HorseAnimator.ResetTrigger("ExitSleep");
         HorseAnimator.SetTrigger("StartSleep");
     }
 }

@@ -425,6 +425,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public void SetTrigger(string name) => Engine.Log($"{this.name} animator: {name}");
+        public void ResetTrigger(string name) => Engine.Log($"{this.name} animator: {name} cleared");
     }
 
     /// <summary>Alive until its duration has run since it was enabled.</summary>

@@ -222,7 +222,7 @@ public class MenuTests : SceneTest
         Shop.OnClickEat();
         Shop.OnclickStand();
         Shop.Onclicksleep();
-        var expected = new[] { "love", "StartEating", "ExitEating", "ExitSleep", "StartSleep" }.Select(t => "Horse1 animator: " + t);
+        var expected = new[] { "love", "ExitEating cleared", "StartEating", "ExitEating", "ExitSleep", "ExitSleep cleared", "StartSleep" }.Select(t => "Horse1 animator: " + t);
         Assert.Equal(expected, Printed.Where(p => p.Contains("animator")));
     }
 

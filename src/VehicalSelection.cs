@@ -35,7 +35,7 @@ public class VehicalSelection : MonoBehaviour {
 
     public GameObject LeftBtn, RightBtn;
 
-    private string ss = string.Empty;
+    private string unlockKey = string.Empty;
 
     private Animator HorseAnimator;
 
@@ -112,7 +112,7 @@ public class VehicalSelection : MonoBehaviour {
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
             // Key format is "V" + index + "L", for example "V2L". A missing key reads 0, which
             // means locked.
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             LeftBtn.SetActive(false);
             Lock.SetActive(false);
             UnlockBtn.SetActive(false);
@@ -123,9 +123,9 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber--;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             if (
-                   PlayerPrefs.GetInt(ss) == 0)
+                   PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -142,9 +142,9 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber--;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             if (
-                   PlayerPrefs.GetInt(ss) == 0)
+                   PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -161,11 +161,11 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber--;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             // Leaving the last horse (4) brings the right arrow back.
             RightBtn.SetActive(true);
             if (
-                  PlayerPrefs.GetInt(ss) == 0)
+                  PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -192,9 +192,9 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber++;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             if (
-               PlayerPrefs.GetInt(ss) == 0)
+               PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -211,9 +211,9 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber++;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             if (
-           PlayerPrefs.GetInt(ss) == 0)
+           PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -230,9 +230,9 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber++;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             if (
-           PlayerPrefs.GetInt(ss) == 0)
+           PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -249,12 +249,12 @@ public class VehicalSelection : MonoBehaviour {
             BusNumber++;
             LeanTween.move(MainCamera, Busues[BusNumber].transform.position, 1);
             LeanTween.rotate(MainCamera, Busues[BusNumber].transform.rotation.eulerAngles, 1);
-            ss = "V" + BusNumber + "L";
+            unlockKey = "V" + BusNumber + "L";
             // Horse 4 is the last one that can be reached, so the right arrow is hidden. At index
             // 4 or 5 this method does nothing.
             RightBtn.SetActive(false);
             if (
-           PlayerPrefs.GetInt(ss) == 0)
+           PlayerPrefs.GetInt(unlockKey) == 0)
             {
                 Lock.SetActive(true);
                 UnlockBtn.SetActive(true);
@@ -290,10 +290,9 @@ public class VehicalSelection : MonoBehaviour {
             // Flag on MainUtill that other code reads to play the purchase sound.
             MainUtill.PlayBuySound = true; 
 
-            string tempstring = "V" + BusNumber + "L";
             // Unlock is saved under the same "V{n}L" key that Left/Right read, so the horse shows
             // as owned on later visits.
-            PlayerPrefs.SetInt(tempstring, 1);
+            PlayerPrefs.SetInt("V" + BusNumber + "L", 1);
             userCoin.text = playercoins.ToString();
 
             Lock.SetActive(false);

@@ -9,10 +9,10 @@ public class HeartSpawner : MonoBehaviour {
     /// <summary>
     /// While true, further taps spawn nothing until reset runs one second later.
     /// </summary>
-    bool timer;
+    bool coolingDown;
 
 	void Start () {
-        timer = false;
+        coolingDown = false;
     }
 	
 	
@@ -22,7 +22,7 @@ public class HeartSpawner : MonoBehaviour {
 
     public void OnMouseDownHeart()
     {
-        if (!timer)
+        if (!coolingDown)
         {
             // One of the four points gives both the heart's position and its rotation.
             int point = Random.Range(0, 4);
@@ -32,31 +32,31 @@ public class HeartSpawner : MonoBehaviour {
             if (HorseSelection.BusNumber == 0)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[point].transform.position, HeartPositions[point].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[point].transform.position, HeartPositions[point].transform.rotation);
             }
             else if(HorseSelection.BusNumber == 1)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[4 + point].transform.position, HeartPositions[4 + point].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[4 + point].transform.position, HeartPositions[4 + point].transform.rotation);
             }
             else if(HorseSelection.BusNumber == 2)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[8 + point].transform.position, HeartPositions[8 + point].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[8 + point].transform.position, HeartPositions[8 + point].transform.rotation);
             }
             else if (HorseSelection.BusNumber == 3)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[12 + point].transform.position, HeartPositions[12 + point].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[12 + point].transform.position, HeartPositions[12 + point].transform.rotation);
             }
 
             else if (HorseSelection.BusNumber == 4)
             {
 
-                Heart = Instantiate(HeartPrefab, HeartPositions[16 + point].transform.position, HeartPositions[16 + point].transform.rotation).gameObject;
+                Heart = Instantiate(HeartPrefab, HeartPositions[16 + point].transform.position, HeartPositions[16 + point].transform.rotation);
             }
 
-            timer = true;
+            coolingDown = true;
 
             HorseSelection.OnclickLove();
 
@@ -68,7 +68,7 @@ public class HeartSpawner : MonoBehaviour {
 
     public void reset()
     {
-        timer = false;
+        coolingDown = false;
     }
 
 }

@@ -480,7 +480,7 @@ namespace UnityEngine.UI
     /// <summary>Only its alpha, which LeanTween.alpha fades.</summary>
     public class Image : Behaviour
     {
-        public float alpha = 255;
+        public float alpha = 1;
     }
 
     public class Button : Behaviour { }
